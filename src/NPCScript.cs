@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class NPCScript : MonoBehaviour
+{
+    public int NPC_ID;
+}
