@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test is a new run of the game: the game's static fields as a fresh process has them, and a
+/// PlayerPrefs file of its own.
+/// </summary>
+public abstract class Run : IDisposable
+{
+    private static readonly List<(FieldInfo field, object value)> initial = typeof(SaveData).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters)
+        .SelectMany(t =>
+        {
+            RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+            return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly);
+        })
+        .Select(f => (f, f.GetValue(null))).ToList();
+
+    protected readonly string prefs = Path.GetTempFileName();
+
+    protected Run()
+    {
+        NextRun();
+    }
+
+    /// <summary>Starts the game's statics anew and reads the PlayerPrefs file afresh.</summary>
+    protected void NextRun()
+    {
+        initial.ForEach(f => f.field.SetValue(null, f.value));
+        Host.PrefsFile = prefs;
+    }
+
+    public void Dispose() => File.Delete(prefs);
+}
