@@ -39,4 +39,19 @@ public abstract class Run : IDisposable
     }
 
     public void Dispose() => File.Delete(prefs);
+
+    /// <summary>Boots a scene the way the example does.</summary>
+    protected static void Start(string scene) => Example.Start(scene);
+
+    /// <summary>Typed lines, as the example reads them.</summary>
+    protected static void Type(params string[] lines) => lines.ToList().ForEach(Example.Type);
+
+    protected static GameObject Find(string name) => Example.Find(name);
+
+    protected static T Get<T>(string name) => Find(name).GetComponent<T>();
+
+    /// <summary>Highlighted as the menus draw it: full alpha, scale 2.</summary>
+    protected static bool Lit(string name) => Get<UnityEngine.UI.Image>(name).color.a == 1 && Find(name).transform.localScale.x == 2;
+
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 }

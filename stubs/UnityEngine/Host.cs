@@ -174,8 +174,13 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Console.WriteLine("Exception in " + type.Name + "." + name + ": " + e.InnerException);
+                Log(type.Name + "." + name, e.InnerException);
             }
+        }
+
+        private static void Log(string where, Exception e)
+        {
+            Console.WriteLine(e.GetType().Name + " in " + where + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
         }
 
         internal static void Send(GameObject go, string name, object arg)
@@ -202,7 +207,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Console.WriteLine("Exception in coroutine of " + r.owner.GetType().Name + ": " + e);
+                Log("coroutine of " + r.owner.GetType().Name, e);
                 return;
             }
             r.frame = Time.frameCount;
