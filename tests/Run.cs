@@ -43,6 +43,20 @@ public abstract class Run : IDisposable
     /// <summary>Boots a scene the way the example does.</summary>
     protected static void Start(string scene) => Example.Start(scene);
 
+    /// <summary>From the title screen, File 1 (with these keys saved in it first) into its area.</summary>
+    protected static void InGame(params (string key, int value)[] saved)
+    {
+        Start("TitleScreen");
+        Type("");
+        foreach ((string key, int value) in saved)
+        {
+            PlayerPrefs.SetInt("0" + key, value);
+        }
+        Type("Jump", "", "Jump", "", "");
+    }
+
+    protected static void Teleport(float x, float z) => Find("Player").transform.position = new Vector3(x, 0, z);
+
     /// <summary>Typed lines, as the example reads them.</summary>
     protected static void Type(params string[] lines) => lines.ToList().ForEach(Example.Type);
 
