@@ -96,7 +96,7 @@ public static class Scenes
         enemy.tag = "Enemy";
         Add<EnemyCombat>(enemy, ("player", player.transform), ("moveArea", area.GetComponent<Collider>()), ("enemyRb", enemy.AddComponent<Rigidbody>()),
             ("anim", enemy.AddComponent<Animator>()), ("hitBox", Box(Make("HitBox", enemy), 9, 2, 9, true).gameObject.AddComponent<DetectPlayer>()),
-            ("attackDamage", 1), ("attackSpeed", 1), ("attackDelay", 1), ("movementSpeed", 3), ("maxHealth", main ? 2 : 5));
+            ("attackDamage", 1), ("attackSpeed", 1.5f), ("attackDelay", 1), ("movementSpeed", 3), ("maxHealth", main ? 2 : 5));
         Box(Make("Finish", null, main ? 25 : 45, 0, 10), 1, 2, 1, false).tag = "Finish";
         BossCuddles boss = main ? null : enemy.AddComponent<BossCuddles>();
         GameObject guide = null;
