@@ -84,6 +84,7 @@ public class GameManager : MonoBehaviour
     public static void toNextLevel()
     {
         // Index past the end of sceneNames throws on load; two scenes allow one advance.
+        SaveData.WriteCarrotBuffer(currentIndex);
         currentIndex++;
         SaveData.SaveGameData();
         instance.loadNextLevel();

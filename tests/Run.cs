@@ -55,6 +55,16 @@ public abstract class Run : IDisposable
         Type("Jump", "", "Jump", "", "");
     }
 
+    /// <summary>Fire2 at the guide, then Fire2 again to close what it said.</summary>
+    protected static int TalkToGuide()
+    {
+        Teleport(0, 10);
+        Type("Fire2", "");
+        int said = MesgBox.getInstance().currentMessageID;
+        Type("Fire2", "");
+        return said;
+    }
+
     protected static void Teleport(float x, float z) => Find("Player").transform.position = new Vector3(x, 0, z);
 
     /// <summary>Typed lines, as the example reads them.</summary>

@@ -42,4 +42,35 @@ public class SaveTests : Run
         Assert.Equal((0, 0, 3, 7), (CarrotCounter.currentCarrots, GameManager.currentIndex, PlayerCombat.maxHealth, GuideProgression.savedMessageIndex));
         Assert.False(SaveData.CheckCarrotCollected(1, "Carrot_2D (4)"));
     }
+
+    [Fact]
+    public void ASlotPlayedSavedAndQuitInOneRunLoadsInTheNext()
+    {
+        InGame();
+        Type("Vertical=1", "Horizontal=-1", "Vertical=-1", "Horizontal=1", "");
+        TalkToGuide();
+        for (int i = 0; i < 10; i++)
+        {
+            Teleport(-22 + 4 * i, -20);
+            Type("");
+        }
+        Type("");
+        TalkToGuide();
+        Teleport(10, 10);
+        Type("Fire2", "", "Jump", "", "Cancel", "", "Fire2", "");
+        Teleport(22, 10);
+        Type("Fire1", "", "Cancel", "", "click PausedQuit", "Jump", "");
+        Assert.Equal("TitleScreen", Scene);
+
+        NextRun();
+        Start("TitleScreen");
+        Type("", "click Begin", "click File1");
+        Assert.Equal((5, 1, 10, 1), (CarrotCounter.currentCarrots, GameManager.currentIndex, SaveData.carrotsCollected[0], SaveData.cabbagesCollected[0]));
+        Assert.Equal((true, true, false), (PlayerUnlocks.hasSmack, PlayerUnlocks.hasHighJump, PlayerUnlocks.hasCharge));
+        Assert.Equal((4, 4, 9), (PlayerCombat.health, PlayerCombat.maxHealth, GuideProgression.savedMessageIndex));
+        Type("", "");
+        Assert.Equal("Backyard", Scene);
+        Assert.Equal(1, ShopManager.instance.boughtItems[0]);
+        Assert.True(SaveData.CheckCarrotCollected(0, "Carrot_2D (9)"));
+    }
 }
