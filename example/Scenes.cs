@@ -84,8 +84,8 @@ public static class Scenes
         Add<PlayerCamera>(cam, ("ObjectToFollow", player), ("PHI", 1), ("Radius", 10), ("_cameraRotateSpeed", 0.05f));
         movement.MainCamera = cam;
 
-        Box(Make("Ground", null, 0, -1, 0), 60, 1, 60, false).tag = "Ground";
-        Box(Make("Ground", null, 47, -1, 0), 26, 1, 60, false).tag = "Ground";
+        Box(Make("Ground", null, 0, -1, 0), 60, 1, 60, false).gameObject.tag = "Ground";
+        Box(Make("Ground", null, 47, -1, 0), 26, 1, 60, false).gameObject.tag = "Ground";
         Box(Make("Wall", null, 0, -2, -6), 6, 8, 1, false).gameObject.layer = 6;
         for (int i = 0; i < (main ? 12 : 5); i++)
         {
@@ -97,7 +97,7 @@ public static class Scenes
         Add<EnemyCombat>(enemy, ("player", player.transform), ("moveArea", area.GetComponent<Collider>()), ("enemyRb", enemy.AddComponent<Rigidbody>()),
             ("anim", enemy.AddComponent<Animator>()), ("hitBox", Box(Make("HitBox", enemy), 9, 2, 9, true).gameObject.AddComponent<DetectPlayer>()),
             ("attackDamage", 1), ("attackSpeed", 1.5f), ("attackDelay", 1), ("movementSpeed", 3), ("maxHealth", main ? 2 : 5));
-        Box(Make("Finish", null, main ? 25 : 45, 0, 10), 1, 2, 1, false).tag = "Finish";
+        Box(Make("Finish", null, main ? 25 : 45, 0, 10), 1, 2, 1, false).gameObject.tag = "Finish";
         BossCuddles boss = main ? null : enemy.AddComponent<BossCuddles>();
         GameObject guide = null;
         if (main)

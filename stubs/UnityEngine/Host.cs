@@ -374,12 +374,9 @@ namespace UnityEngine
     public static class Screen
     {
         public static bool fullScreen;
-        public static int width, height;
 
         public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, RefreshRate preferredRefreshRate)
         {
-            Screen.width = width;
-            Screen.height = height;
             fullScreen = fullscreenMode != FullScreenMode.Windowed;
         }
     }

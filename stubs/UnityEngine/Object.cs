@@ -88,7 +88,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        private Component AddComponent(Type type)
         {
             Component c = Host.Attach(this, (Component)Activator.CreateInstance(type));
             Host.AwakeTree(this);
@@ -144,11 +144,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
+        public string tag => gameObject.tag;
 
         public override string name
         {

@@ -33,13 +33,11 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
-        public Collider collider;
     }
 
     public class Rigidbody : Component
@@ -123,8 +121,8 @@ namespace UnityEngine
             }
             else
             {
-                Host.Send(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject, collider = b });
-                Host.Send(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject, collider = a });
+                Host.Send(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject });
+                Host.Send(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject });
             }
         }
 
@@ -157,7 +155,7 @@ namespace UnityEngine
                 {
                     best = near;
                     found = true;
-                    hitInfo = new RaycastHit { point = origin + direction * near, collider = c };
+                    hitInfo = new RaycastHit { point = origin + direction * near };
                 }
             }
             return found;
