@@ -504,18 +504,24 @@ public class TitleScreen : MonoBehaviour
 
     void DeleteFile_0()
     {
+        if (confirmOpen) return;
+
         currDeleteIndex = 0;
         OpenConfirmWindow();
     }
 
     void DeleteFile_1()
     {
+        if (confirmOpen) return;
+
         currDeleteIndex = 1;
         OpenConfirmWindow();
     }
 
     void DeleteFile_2()
     {
+        if (confirmOpen) return;
+
         currDeleteIndex = 2;
         OpenConfirmWindow();
     }
