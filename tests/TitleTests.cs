@@ -57,7 +57,7 @@ public class TitleTests : Run
         PlayerPrefs.SetInt("1_0_carrots", 2);
         Type("Jump", "", "Horizontal=1", "", "Jump", "");
         Assert.NotNull(Find("ConfirmDelete"));
-        Type("click Cancel", "click File1", "click DeleteFile2", "Vertical=1", "");
+        Type("click Cancel", "click File1", "Vertical=1", "");
         Assert.NotNull(Find("FileSelect"));
         Assert.Equal("TitleScreen", Scene);
         Type("Vertical=-1", "Jump", "");
@@ -66,7 +66,7 @@ public class TitleTests : Run
         Assert.Null(Find("ConfirmDelete"));
         Assert.NotNull(Find("FileSelect"));
         Assert.Equal(6, PlayerPrefs.GetInt("0_0_carrots"));
-        Type("Jump", "", "Jump", "");
+        Type("Jump", "", "click DeleteFile2", "Jump", "");
         Assert.Null(Find("ConfirmDelete"));
         Assert.Equal((0, 2), (PlayerPrefs.GetInt("0_0_carrots"), PlayerPrefs.GetInt("1_0_carrots")));
         Assert.Equal("FILE 1\nCARROTS COLLECTED: 0\nCURRENT AREA:\nGARDEN", Info);
