@@ -34,12 +34,13 @@ public static class Example
     public static void Type(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string rest = line.Trim().Contains(' ') ? line.Trim().Substring(line.Trim().IndexOf(' ') + 1) : "";
-        if (words.FirstOrDefault() == "show")
+        string first = words.FirstOrDefault();
+        string rest = string.Join(' ', words.Skip(1));
+        if (first == "show")
         {
             Console.Write(Show());
         }
-        else if (words.FirstOrDefault() == "click")
+        else if (first == "click")
         {
             Button button = Find(rest)?.GetComponent<Button>();
             if (button && button.enabled)
@@ -51,7 +52,7 @@ public static class Example
                 Console.WriteLine("no active button " + rest);
             }
         }
-        else if (words.FirstOrDefault() == "hover")
+        else if (first == "hover")
         {
             foreach (IPointerEnterHandler handler in Find(rest)?.GetComponents<IPointerEnterHandler>() ?? new IPointerEnterHandler[0])
             {
@@ -60,8 +61,9 @@ public static class Example
         }
         else
         {
-            int frames = words.Length > 0 && int.TryParse(words[0], out int n) ? n : 1;
-            words = words.Skip(words.Length > 0 && int.TryParse(words[0], out _) ? 1 : 0).ToArray();
+            bool counted = int.TryParse(first, out int frames);
+            words = words.Skip(counted ? 1 : 0).ToArray();
+            frames = counted ? frames : 1;
             Host.SetInput(words.Where(w => !w.Contains('=')),
                 words.Where(w => w.Contains('=')).ToDictionary(w => w.Split('=')[0], w => float.Parse(w.Split('=')[1], CultureInfo.InvariantCulture)));
             for (int i = 0; i < frames && !Host.Quit; i++)
