@@ -97,11 +97,11 @@ public static class Scenes
         Add<EnemyCombat>(enemy, ("player", player.transform), ("moveArea", area.GetComponent<Collider>()), ("enemyRb", enemy.AddComponent<Rigidbody>()),
             ("anim", enemy.AddComponent<Animator>()), ("hitBox", Box(Make("HitBox", enemy), 9, 2, 9, true).gameObject.AddComponent<DetectPlayer>()),
             ("attackDamage", 1), ("attackSpeed", 1.5f), ("attackDelay", 1), ("movementSpeed", 3), ("maxHealth", main ? 2 : 5));
-        Box(Make("Finish", null, main ? 25 : 45, 0, 10), 1, 2, 1, false).gameObject.tag = "Finish";
         BossCuddles boss = main ? null : enemy.AddComponent<BossCuddles>();
         GameObject guide = null;
         if (main)
         {
+            Box(Make("Finish", null, 25, 0, 10), 1, 2, 1, false).gameObject.tag = "Finish";
             Npc("Neighbour", -10, 8, 0);
             Npc("Neighbour2", -18, 8, 1);
             guide = Npc("Guide", 0, 12, 2);

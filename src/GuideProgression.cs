@@ -60,7 +60,6 @@ public class GuideProgression : MonoBehaviour
         else
         {
             currentMessageIndex -= 1;
-            savedMessageIndex -= 1;
             //bring out the key
             TutorialButton.toggleReady();
             readyToChat();
@@ -116,7 +115,7 @@ public class GuideProgression : MonoBehaviour
         // Called before the increment, so the objective matches the message just shown.
         setObjective();
         currentMessageIndex++;
-        savedMessageIndex++;
+        savedMessageIndex = currentMessageIndex;
     }
 
     private void setObjective()        //set up the objective that goes with the current message

@@ -63,6 +63,17 @@ public class TutorialTests : Run
     }
 
     [Fact]
+    public void TheGuideKeepsTheLessonReachedThroughTwoReloadsInARow()
+    {
+        InGame(("savedMessageIndex", 8));
+        Type("Cancel", "", "click PausedQuit", "Jump", "", "Jump", "", "Jump", "", "");
+        Type("Cancel", "", "click PausedQuit", "Jump", "", "Jump", "", "Jump", "", "");
+        Assert.Equal(8, PlayerPrefs.GetInt("0savedMessageIndex"));
+        Assert.Equal(7, TalkToGuide());
+        Assert.Equal(8, GuideProgression.savedMessageIndex);
+    }
+
+    [Fact]
     public void DoorButtonOpensTheDoorOnlyOncePrimed()
     {
         InGame();
