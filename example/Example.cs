@@ -1,7 +1,7 @@
 // The host's part: loads TitleScreen and runs frames from typed input, one line at a time.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -34,8 +34,8 @@ public static class Example
     public static void Type(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string first = words.FirstOrDefault();
-        string rest = string.Join(' ', words.Skip(1));
+        string first = words.Length > 0 ? words[0] : null;
+        string rest = words.Length > 1 ? string.Join(' ', words, 1, words.Length - 1) : "";
         if (first == "show")
         {
             Console.Write(Show());
@@ -61,11 +61,26 @@ public static class Example
         }
         else
         {
-            bool counted = int.TryParse(first, out int frames);
-            words = words.Skip(counted ? 1 : 0).ToArray();
-            frames = counted ? frames : 1;
-            Host.SetInput(words.Where(w => !w.Contains('=')),
-                words.Where(w => w.Contains('=')).ToDictionary(w => w.Split('=')[0], w => float.Parse(w.Split('=')[1], CultureInfo.InvariantCulture)));
+            int frames = 1;
+            List<string> buttons = new List<string>();
+            Dictionary<string, float> axes = new Dictionary<string, float>();
+            for (int i = 0; i < words.Length; i++)
+            {
+                string[] axis = words[i].Split('=');
+                if (i == 0 && int.TryParse(words[i], out int count))
+                {
+                    frames = count;
+                }
+                else if (axis.Length > 1)
+                {
+                    axes[axis[0]] = float.Parse(axis[1], CultureInfo.InvariantCulture);
+                }
+                else
+                {
+                    buttons.Add(words[i]);
+                }
+            }
+            Host.SetInput(buttons, axes);
             for (int i = 0; i < frames && !Host.Quit; i++)
             {
                 Host.Frame();
@@ -79,21 +94,31 @@ public static class Example
         string[] parts = nameOrPath.Split('/', 2);
         foreach (GameObject root in Host.Roots)
         {
-            foreach (Transform t in Tree(root.transform).Where(t => t.name == parts[0]))
+            foreach (Transform t in Tree(root.transform))
             {
-                Transform found = parts.Length > 1 ? t.Find(parts[1]) : t;
-                if (found != null && found.gameObject.activeInHierarchy)
+                if (t.name == parts[0])
                 {
-                    return found.gameObject;
+                    Transform found = parts.Length > 1 ? t.Find(parts[1]) : t;
+                    if (found != null && found.gameObject.activeInHierarchy)
+                    {
+                        return found.gameObject;
+                    }
                 }
             }
         }
         return null;
     }
 
-    private static System.Collections.Generic.IEnumerable<Transform> Tree(Transform t)
+    private static IEnumerable<Transform> Tree(Transform t)
     {
-        return new[] { t }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => Tree(t.GetChild(i))));
+        yield return t;
+        for (int i = 0; i < t.childCount; i++)
+        {
+            foreach (Transform below in Tree(t.GetChild(i)))
+            {
+                yield return below;
+            }
+        }
     }
 
     /// <summary>What the screen would show: scene, screen mode, playing sources, then the active objects.</summary>
@@ -101,11 +126,25 @@ public static class Example
     {
         StringBuilder s = new StringBuilder();
         s.AppendLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", " + (Screen.fullScreen ? "fullscreen" : "windowed"));
-        s.AppendLine("playing: " + string.Join(", ", Host.Roots.SelectMany(r => Tree(r.transform))
-            .Where(t => t.GetComponent<AudioSource>() is AudioSource a && a.isPlaying).Select(t => t.name)));
-        foreach (GameObject root in Host.Roots.Where(r => r.activeSelf))
+        List<string> playing = new List<string>();
+        foreach (GameObject root in Host.Roots)
         {
-            Show(s, root.transform, "");
+            foreach (Transform t in Tree(root.transform))
+            {
+                AudioSource source = t.GetComponent<AudioSource>();
+                if (source && source.isPlaying)
+                {
+                    playing.Add(t.name);
+                }
+            }
+        }
+        s.AppendLine("playing: " + string.Join(", ", playing));
+        foreach (GameObject root in Host.Roots)
+        {
+            if (root.activeSelf)
+            {
+                Show(s, root.transform, "");
+            }
         }
         return s.ToString();
     }
@@ -114,7 +153,8 @@ public static class Example
     {
         s.Append(indent + t.name + " " + t.localPosition);
         Image image = t.GetComponent<Image>();
-        if (image && image.enabled)
+        bool drawn = image && image.enabled;
+        if (drawn)
         {
             s.Append(FormattableString.Invariant($" [{image.sprite?.name ?? "image"} alpha {image.color.a:0.##} scale {t.localScale.x:0.##}]"));
         }
@@ -122,6 +162,30 @@ public static class Example
         if (text)
         {
             s.Append(" \"" + text.text?.Replace("\n", " / ") + "\"");
+        }
+        if (t.eulerAngles.ToString() != "(0, 0, 0)")
+        {
+            s.Append(" rotation " + t.eulerAngles);
+        }
+        if (!drawn && t.localScale.ToString() != "(1, 1, 1)")
+        {
+            s.Append(" scale " + t.localScale);
+        }
+        Renderer renderer = t.GetComponent<Renderer>();
+        if (renderer)
+        {
+            Color c = renderer.material.color;
+            s.Append(FormattableString.Invariant($" colour ({c.r:0.##}, {c.g:0.##}, {c.b:0.##})"));
+        }
+        Animator animator = t.GetComponent<Animator>();
+        if (animator)
+        {
+            s.Append(" [animator state " + (animator.state ?? "none"));
+            foreach (KeyValuePair<string, object> value in animator.values)
+            {
+                s.Append(string.Format(CultureInfo.InvariantCulture, ", {0}={1:0.##}", value.Key, value.Value));
+            }
+            s.Append("]");
         }
         s.AppendLine();
         for (int i = 0; i < t.childCount; i++)

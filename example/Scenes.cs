@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -15,8 +14,18 @@ public static class Scenes
     public static void Register()
     {
         Host.Register("TitleScreen", TitleScreen);
-        Host.Register("MainScene", () => Level(true));
-        Host.Register("Backyard", () => Level(false));
+        Host.Register("MainScene", MainScene);
+        Host.Register("Backyard", Backyard);
+    }
+
+    private static void MainScene()
+    {
+        Level(true);
+    }
+
+    private static void Backyard()
+    {
+        Level(false);
     }
 
     private static void TitleScreen()
@@ -30,7 +39,10 @@ public static class Scenes
         TitleScreen title = canvas.AddComponent<TitleScreen>();
 
         GameObject menu = Make("TitleMenu", canvas);
-        new[] { "Begin", "Options", "Quit" }.ToList().ForEach(n => Item(menu, n));
+        foreach (string entry in new[] { "Begin", "Options", "Quit" })
+        {
+            Item(menu, entry);
+        }
 
         GameObject files = Make("FileSelect", canvas);
         for (int i = 0; i < 3; i++)
@@ -114,8 +126,9 @@ public static class Scenes
             Add<DamageTrap>(trap, ("_trapRenderer", trap.AddComponent<Renderer>()), ("_colorIdle", new Color(0.5f, 0.5f, 0.5f)),
                 ("_colorAlert", new Color(1, 1, 0)), ("_colorAttack", new Color(1, 0, 0)));
             Box(Make("SlowTrap", null, -5, 0, -5), 3, 1, 3, true).gameObject.AddComponent<SlowTrap>();
-            Add<TutorialButton>(Box(Make("DoorButton", null, 5, 0, -5), 2, 0.5f, 2, true).gameObject, ("_theDoor", Make("Door", null, 5, 0, -9).AddComponent<Animator>()),
-                ("_buttonMat", new Material()), ("_pressed", new Color(0, 1, 0)), ("_primed", new Color(1, 1, 0)));
+            GameObject doorButton = Box(Make("DoorButton", null, 5, 0, -5), 2, 0.5f, 2, true).gameObject;
+            Add<TutorialButton>(doorButton, ("_theDoor", Make("Door", null, 5, 0, -9).AddComponent<Animator>()),
+                ("_buttonMat", doorButton.AddComponent<Renderer>().material), ("_pressed", new Color(0, 1, 0)), ("_primed", new Color(1, 1, 0)));
         }
         else
         {
@@ -132,11 +145,17 @@ public static class Scenes
         icon.GetComponent<Image>().sprite = full;
 
         PauseManager pause = Make("PauseMenu", canvas).AddComponent<PauseManager>();
-        new[] { "PausedResume", "PausedTotals", "PausedOptions", "PausedQuit" }.ToList().ForEach(n => Item(pause.gameObject, n));
+        foreach (string entry in new[] { "PausedResume", "PausedTotals", "PausedOptions", "PausedQuit" })
+        {
+            Item(pause.gameObject, entry);
+        }
         GameObject confirm = Make("PausedConfirmQuit", pause.gameObject);
         confirm.AddComponent<Image>();
         Text(Make("ConfirmLabel", confirm), "").text = "SAVE BEFORE QUITTING?";
-        new[] { "SaveAndExit", "ExitNoSave", "Back" }.ToList().ForEach(n => Make(n, confirm).AddComponent<Image>());
+        foreach (string choice in new[] { "SaveAndExit", "ExitNoSave", "Back" })
+        {
+            Make(choice, confirm).AddComponent<Image>();
+        }
 
         pause.totals = Add<TotalsManager>(Make("Totals", canvas), ("pause", pause));
         foreach (string row in new[] { "TotalsGoldCarrots", "TotalsCarrots", "TotalsCabbage" })
@@ -149,7 +168,10 @@ public static class Scenes
         Make("Back", pause.totals.gameObject).AddComponent<Image>();
 
         pause.options = Add<OptionsManager>(Make("Options", canvas), ("pause", pause));
-        new[] { "OptionsVolume", "OptionsFullscreen", "OptionsWindowing" }.ToList().ForEach(n => Item(pause.options.gameObject, n));
+        foreach (string entry in new[] { "OptionsVolume", "OptionsFullscreen", "OptionsWindowing" })
+        {
+            Item(pause.options.gameObject, entry);
+        }
         Make("Back", pause.options.gameObject).AddComponent<Image>();
 
         HealthDisplay health = Add<HealthDisplay>(Make("Health", canvas), ("carrotFull", full), ("carrotEmpty", Resources.Load<Sprite>("UI/CarrotEmpty")),
@@ -176,7 +198,7 @@ public static class Scenes
         GameObject prompt = Make("ButtonPrompt", canvas);
         prompt.AddComponent<Image>();
         ButtonPrompt button = Add<ButtonPrompt>(prompt, ("cam", camera), ("imageCanvas", canvasComponent),
-            ("pics", Enumerable.Range(0, 18).Select(i => Resources.Load<Sprite>("Prompts/" + i)).ToArray()));
+            ("pics", Sprites("Prompts/", 18)));
 
         if (main)
         {
@@ -207,7 +229,10 @@ public static class Scenes
         return manager;
     }
 
-    private static AudioSource Source(GameObject audio, string name) => Make(name, audio).AddComponent<AudioSource>();
+    private static AudioSource Source(GameObject audio, string name)
+    {
+        return Make(name, audio).AddComponent<AudioSource>();
+    }
 
     private static GameObject Npc(string name, float x, float z, int id)
     {
@@ -222,10 +247,24 @@ public static class Scenes
     {
         return Add<NumberCounter>(go, ("maxValue", max), ("digit_tens", Make(prefix + "Tens", go).AddComponent<Image>()),
             ("digit_ones", Make(prefix + "Ones", go).AddComponent<Image>()),
-            ("texData", Enumerable.Range(0, 10).Select(i => Resources.Load<Sprite>("Digits/" + i)).ToArray()));
+            ("texData", Sprites("Digits/", 10)));
     }
 
-    private static TextAsset Data(string file) => new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)));
+    /// <summary>The sprites folder + "0" to folder + (count - 1).</summary>
+    private static Sprite[] Sprites(string folder, int count)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++)
+        {
+            sprites[i] = Resources.Load<Sprite>(folder + i);
+        }
+        return sprites;
+    }
+
+    private static TextAsset Data(string file)
+    {
+        return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)));
+    }
 
     private static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
     {
@@ -236,13 +275,24 @@ public static class Scenes
     }
 
     /// <summary>A menu entry: an Image and a Button.</summary>
-    private static GameObject Item(GameObject parent, string name) => new GameObject(name, typeof(Image), typeof(Button)) { transform = { parent = parent.transform } };
+    private static GameObject Item(GameObject parent, string name)
+    {
+        GameObject item = new GameObject(name, typeof(Image), typeof(Button));
+        item.transform.parent = parent.transform;
+        return item;
+    }
 
     /// <summary>Text on a new child named name, or on go itself when name is empty.</summary>
-    private static TextMeshProUGUI Text(GameObject go, string name) => (name == "" ? go : Make(name, go)).AddComponent<TextMeshProUGUI>();
+    private static TextMeshProUGUI Text(GameObject go, string name)
+    {
+        return (name == "" ? go : Make(name, go)).AddComponent<TextMeshProUGUI>();
+    }
 
     /// <summary>A box collider, size about a centre raised by half its height so the object stands on its position.</summary>
-    private static Collider Box(GameObject go, float x, float y, float z, bool trigger) => Box<Collider>(go, x, y, z, trigger);
+    private static Collider Box(GameObject go, float x, float y, float z, bool trigger)
+    {
+        return Box<Collider>(go, x, y, z, trigger);
+    }
 
     private static T Box<T>(GameObject go, float x, float y, float z, bool trigger) where T : Collider
     {

@@ -82,8 +82,7 @@ public class TutorialTests : Run
         Assert.False(Get<Animator>("Door").values.ContainsKey("ButtonPressed"));
 
         InGame(("savedMessageIndex", 8));
-        TutorialButton button = Get<TutorialButton>("DoorButton");
-        Material look = (Material)typeof(TutorialButton).GetField("_buttonMat", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(button);
+        Material look = Get<Renderer>("DoorButton").material;
         Assert.Equal(new Color(1, 1, 0), look.color);
         Teleport(5, -5);
         Type("");
@@ -161,12 +160,8 @@ public class TutorialTests : Run
         Assert.NotNull(Find("Health_4"));
 
         counter.isDebug = true;
-        Animator anim = Find("Player").GetComponent<Animator>();
-        for (int i = 0; i < 20000 && anim.state != "Base Layer.IdleSniff"; i++)
-        {
-            Type("");
-        }
-        Assert.Equal("Base Layer.IdleSniff", anim.state);
+        Type("20000");
+        Assert.Equal("Base Layer.IdleSniff", Get<Animator>("Player").state);
         Assert.True(CarrotCounter.currentCarrots > 9);
     }
 }

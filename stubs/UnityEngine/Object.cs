@@ -146,11 +146,7 @@ namespace UnityEngine
 
         public string tag => gameObject.tag;
 
-        public override string name
-        {
-            get => gameObject.name;
-            set => gameObject.name = value;
-        }
+        public override string name => gameObject.name;
 
         public bool CompareTag(string tag) => gameObject.tag == tag;
 
