@@ -286,8 +286,8 @@ public static class SaveData
 
     public static void InitializeGameFiles()
     {
-        // Falls back to the static value when the key is missing.
-        gameInitialized = PlayerPrefs.GetInt("gameInitialized", gameInitialized);
+        // A missing key, as after DeleteAllGameData, means the files are cleared again.
+        gameInitialized = PlayerPrefs.GetInt("gameInitialized", 0);
 
         if (gameInitialized == 0)
         {

@@ -43,6 +43,7 @@ public class SlowTrap : MonoBehaviour, TrapBehavior
     {
         if(other.CompareTag("Player"))
         {
+            CancelInvoke("DeactivateTrap");
             ActivateTrap();
         }
     }
@@ -51,8 +52,7 @@ public class SlowTrap : MonoBehaviour, TrapBehavior
     {
         if(other.CompareTag("Player"))
         {
-            // Exiting and re-entering within this time still runs the queued ResetSpeed, which
-            // clears the slow while the player is back inside.
+            // Re-entering within this time cancels the queued DeactivateTrap.
             Invoke("DeactivateTrap", _lingeringDuration);
         }
     }

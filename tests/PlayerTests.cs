@@ -51,7 +51,11 @@ public class PlayerTests : Run
         Teleport(0, 0);
         Type("20");
         Assert.Equal(3, Movement._moveSpeed);
+        Teleport(-5, -5);
         Type("30");
+        Assert.Equal(3, Movement._moveSpeed);
+        Teleport(0, 0);
+        Type("50");
         Assert.Equal(6, Movement._moveSpeed);
     }
 

@@ -41,6 +41,11 @@ public class SaveTests : Run
         SaveData.LoadGameData(1);
         Assert.Equal((0, 0, 3, 7), (CarrotCounter.currentCarrots, GameManager.currentIndex, PlayerCombat.maxHealth, GuideProgression.savedMessageIndex));
         Assert.False(SaveData.CheckCarrotCollected(1, "Carrot_2D (4)"));
+
+        SaveData.DeleteAllGameData();
+        SaveData.InitializeGameFiles();
+        SaveData.LoadGameData(2);
+        Assert.Equal((3, 3), (PlayerCombat.health, PlayerCombat.maxHealth));
     }
 
     [Fact]

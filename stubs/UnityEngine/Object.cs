@@ -171,6 +171,8 @@ namespace UnityEngine
         {
             Host.invokes.Add(new Host.Routine { owner = this, method = methodName, until = Time.time + time, frame = Time.frameCount });
         }
+
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(r => r.owner == this && r.method == methodName);
     }
 
     public enum Space { World, Self }
