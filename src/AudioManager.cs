@@ -74,6 +74,7 @@ public class AudioManager : MonoBehaviour
             jumpSource.Stop();
             walkSource.Stop();
             attackSource.Stop();
+            chargedAttackSource.Stop();
         }
         else
         {

@@ -174,17 +174,16 @@ public class EnemyCombat : MonoBehaviour
             health -= amount;
             canBeHurt = false;
             StartCoroutine(invulnerable());
-        }
 
-        // Checked even while invulnerable, so a second call after death destroys the enemy again
-        // before the frame ends.
-        if (health <= 0)
-        {
-            KillEnemy();
-            if(name == "Cuddles")
+            // Checked only for a hit that did damage, so a second call after death kills nothing.
+            if (health <= 0)
             {
-                MesgBox.getInstance().openMessage(23);
+                KillEnemy();
+                if(name == "Cuddles")
+                {
+                    MesgBox.getInstance().openMessage(23);
 
+                }
             }
         }
     }

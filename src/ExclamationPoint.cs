@@ -38,8 +38,8 @@ public class ExclamationPoint : MonoBehaviour
 
     private void pickupHover()
     {
-        // If exceeds the horizon:
-        if (transform.localPosition.y >= _hoverMaxY || transform.localPosition.y <= _hoverMinY)
+        // If exceeds the horizon and still heads away from it:
+        if (transform.localPosition.y >= _hoverMaxY && _hoverSpeed > 0 || transform.localPosition.y <= _hoverMinY && _hoverSpeed < 0)
         {
             // Reverse the Translation direction:
             _hoverSpeed = -_hoverSpeed;

@@ -100,15 +100,15 @@ public class PlayerInput : MonoBehaviour
         }
     }
     /// <summary>
-    /// Turns the player by deltaTime radians-worth of degrees every 0.1 s until the summed
-    /// deltaTime reaches 2π, so it runs for roughly 63 steps.
+    /// Turns the player by deltaTime radians, in degrees, every 0.1 s until the summed deltaTime
+    /// reaches 2π, one full spin.
     /// </summary>
     public IEnumerator ChargeAttackAnim()
     {
         float rotation = 0;
         while (rotation < 2 * Mathf.PI)
         {
-            transform.Rotate(0, Time.deltaTime, 0, Space.Self);
+            transform.Rotate(0, Time.deltaTime * Mathf.Rad2Deg, 0, Space.Self);
             rotation += Time.deltaTime;
             yield return new WaitForSeconds(0.1f);
         }

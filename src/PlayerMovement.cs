@@ -242,7 +242,7 @@ public class PlayerMovement : MonoBehaviour
     }
 
     public bool isGrounded() { 
-        return _grounded;
+        return _charctrl.isGrounded;
     }
 
     /// <summary>
