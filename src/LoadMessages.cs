@@ -2,11 +2,11 @@ using UnityEngine;
 using TMPro;
 
 [System.Serializable] 
-public class ListItem
+public class MessageList
 {
     /// <summary>
-    /// Field names match JSON keys, so they must not be renamed; GameManager.mapInfo.Values is read
-    /// as this array.
+    /// Field names match JSON keys, so they must not be renamed; MesgBox.mesgInfo.Values is read as
+    /// this array.
     /// </summary>
     public messageInfo[] Values;
 }

@@ -22,7 +22,7 @@ public class MesgBox : MonoBehaviour
     public TextAsset json;
     public TextMeshProUGUI mesgBox;
     public Image characterIcon;
-    public ListItem mesgInfo;
+    public MessageList mesgInfo;
 
     public bool shopLock;
 
@@ -50,9 +50,9 @@ public class MesgBox : MonoBehaviour
         return instance;
     }
 
-    public static ListItem fromJson(string data)
+    public static MessageList fromJson(string data)
     {
-        return JsonUtility.FromJson<ListItem>(data);
+        return JsonUtility.FromJson<MessageList>(data);
     }
 
     void Update()
