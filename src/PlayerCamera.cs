@@ -55,7 +55,7 @@ public class PlayerCamera : MonoBehaviour
 
         // Converts radians to degrees so the camera faces the target. Example: PHI of π/4 tilts it
         // 45 degrees down.
-        transform.eulerAngles = new Vector3(90 - (PHI * 180 / Mathf.PI), 270 - (_theta * 180 / Mathf.PI), 0);
+        transform.eulerAngles = new Vector3(90 - (PHI * Mathf.Rad2Deg), 270 - (_theta * Mathf.Rad2Deg), 0);
 
         float x = ObjectToFollow.transform.position.x + Radius * Mathf.Cos(_theta) * Mathf.Sin(PHI);
         float y = ObjectToFollow.transform.position.y + Radius * Mathf.Cos(PHI);

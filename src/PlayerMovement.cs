@@ -107,7 +107,7 @@ public class PlayerMovement : MonoBehaviour
     public void Move(float horizontal, float vertical)
     {
         float cameraY = MainCamera.transform.eulerAngles.y;
-        float cameraYRad = cameraY * Mathf.PI / 180;
+        float cameraYRad = cameraY * Mathf.Deg2Rad;
         // Atan of vertical/horizontal gives the facing angle; horizontal zero yields ±infinity, so
         // Atan returns ∓π/2, still valid.
         float neg_angle = -Mathf.Atan(vertical / horizontal);
@@ -117,7 +117,7 @@ public class PlayerMovement : MonoBehaviour
             neg_angle -= Mathf.PI;
         }
 
-        float neg_angleDirection = neg_angle * 180 / Mathf.PI; 
+        float neg_angleDirection = neg_angle * Mathf.Rad2Deg;
 
         if (LongJumping){
             // In a long jump input only nudges the offset; the main direction and facing stay

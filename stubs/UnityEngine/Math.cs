@@ -68,6 +68,7 @@ namespace UnityEngine
     {
         public const float PI = MathF.PI;
         public const float Rad2Deg = 180f / MathF.PI;
+        public const float Deg2Rad = MathF.PI / 180f;
 
         public static float Sin(float f) => MathF.Sin(f);
         public static float Cos(float f) => MathF.Cos(f);
