@@ -86,8 +86,7 @@ public class EnemyCombat : MonoBehaviour
 
     private void moveToPlayer()
     {
-        Vector3 pos = player.position;
-        moveTowardPosition(pos);
+        moveTowardPosition(player.position);
     }
 
     /// <summary>

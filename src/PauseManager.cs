@@ -88,7 +88,7 @@ public class PauseManager : MonoBehaviour
                     v.x += 23f*(60f*Time.unscaledDeltaTime);
                 }
 
-                transform.GetChild(i).transform.localPosition = new Vector3(v.x, v.y, v.z);
+                transform.GetChild(i).transform.localPosition = v;
             }
         }
 
@@ -110,7 +110,7 @@ public class PauseManager : MonoBehaviour
                     return;
                 }
 
-                transform.GetChild(i).transform.localPosition = new Vector3(v.x, v.y, v.z);
+                transform.GetChild(i).transform.localPosition = v;
             }
             // Input is ignored while the menu is sliding out.
             return;

@@ -64,7 +64,6 @@ public class PlayerMovement : MonoBehaviour
         Crouching = false;
         ChargeVal = 0;
         Charged = false;
-        ChargeVal = 0;
 
         _playerY = 0;
     }
@@ -263,7 +262,6 @@ public class PlayerMovement : MonoBehaviour
         Crouching = false;
         ChargeVal = 0;
         Charged = false;
-        ChargeVal = 0;
 
         _playerY = 0;
     }

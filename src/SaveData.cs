@@ -39,8 +39,6 @@ public static class SaveData
 
         GameManager.currentIndex = 0;
 
-        GameManager.currentIndex = 0;
-
         //PlayerUnlocks
 
         PlayerUnlocks.hasHighJump = false;

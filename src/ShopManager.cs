@@ -256,8 +256,7 @@ void Update()
     public void changeCurrItem()
     {
         mesg.changeMessage(10);
-        Sprite s = Resources.Load<Sprite>(shopInfo.Values[currShopItem].icon);
-        transform.Find("ShopIcon/ShopIconImg").GetComponent<Image>().sprite = s;
+        transform.Find("ShopIcon/ShopIconImg").GetComponent<Image>().sprite = Resources.Load<Sprite>(shopInfo.Values[currShopItem].icon);
         transform.Find("ShopItemDesc").GetComponent<TextMeshProUGUI>().text = mesg.getMesg(shopInfo.Values[currShopItem].desc_id);
         // Singular "CARROT" is used only when the price is exactly 1.
         transform.Find("ShopPrice/ShopPriceText").GetComponent<TextMeshProUGUI>().text = shopInfo.Values[currShopItem].price.ToString()+ (shopInfo.Values[currShopItem].price==1 ? "\nCARROT" : "\nCARROTS");
