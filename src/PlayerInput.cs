@@ -133,9 +133,9 @@ public class PlayerInput : MonoBehaviour
 
     public void CheckPlayerCamera() {
         float cameraHorizontal = Input.GetAxisRaw("C-Horizontal");
-        float cameraVerticle = Input.GetAxisRaw("C-Vertical");
+        float cameraVertical = Input.GetAxisRaw("C-Vertical");
 
-        playerCamera.MoveCamera(cameraHorizontal, cameraVerticle);
+        playerCamera.MoveCamera(cameraHorizontal, cameraVertical);
     }
 
     /// <summary>

@@ -35,14 +35,14 @@ public class PlayerInteract : MonoBehaviour
 
         // Searches the scene by tag each frame; only tagged objects with an NPCScript are
         // considered.
-        GameObject[] list = GameObject.FindGameObjectsWithTag("npc");
+        GameObject[] npcs = GameObject.FindGameObjectsWithTag("npc");
 
-        foreach (GameObject item in list)
+        foreach (GameObject item in npcs)
         {
             Vector3 distance = item.transform.position - transform.position;
-            NPCScript npcnameScript = item.GetComponent<NPCScript>();
+            NPCScript npcScript = item.GetComponent<NPCScript>();
 
-            if (npcnameScript)
+            if (npcScript)
             {
                 // Squared distance avoids a square root; 21 means about 4.6 units.
                 if (distance.sqrMagnitude < 21)
@@ -53,7 +53,7 @@ public class PlayerInteract : MonoBehaviour
                         button.disable();
                         // Every in-range NPC is checked, so two NPCs in range on the same press
                         // both respond.
-                        int npcid = npcnameScript.NPC_ID;
+                        int npcid = npcScript.NPC_ID;
                         if (npcid == 0) //NPC 1
                         {
                             mesg.openMessage(3);
@@ -75,9 +75,9 @@ public class PlayerInteract : MonoBehaviour
            
         }
 
-        GameObject[] list2 = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-        foreach (GameObject item in list2)
+        foreach (GameObject item in enemies)
         {
             Vector3 distance = item.transform.position - transform.position; 
             // Squared range 60 is about 7.7 units; the smack prompt shows only once that unlock is

@@ -27,10 +27,10 @@ public class SlowTrap : MonoBehaviour, TrapBehavior
         //If no player movement has been assigned, find a GameObject with the tag "Player" and get it's component
         if (!_playerMovement)
         {
-            GameObject temp = GameObject.FindWithTag("Player");
-            if (temp != null)
+            GameObject player = GameObject.FindWithTag("Player");
+            if (player != null)
             {
-                _playerMovement = temp.GetComponent<PlayerMovement>();
+                _playerMovement = player.GetComponent<PlayerMovement>();
             }
             else
             {
